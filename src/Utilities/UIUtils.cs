@@ -107,7 +107,7 @@ namespace TeldeVik.Utilities
         /// <param name="strAfter"></param>
         /// <param name="inclusive"></param>
         /// <returns></returns>
-        public static string GetStringBetween(string strInput, string strBefore, string strAfter, bool inclusive)
+        public static string GetStringBetween(string strInput, string strBefore, string strAfter, bool inclusive = false)
         {
             // Here inclusive keeps both markers: "x[ab]y" with "[" and "]" gives "[ab]" inclusive
             // and "ab" exclusive. A missing marker leaves that side untouched.
