@@ -251,7 +251,9 @@ namespace TeldeVik.Utilities
 
         public static void RemoveStartFileSeparator(ref string path)
         {
-            if (!string.IsNullOrEmpty(path) && path.StartsWith("" + Path.DirectorySeparatorChar))
+            // Either separator makes a path rooted for Path.Combine ("\App" and "/App" on Windows,
+            // and under Mono with MONO_IOMAP set).
+            if (!string.IsNullOrEmpty(path) && (path.StartsWith("" + Path.DirectorySeparatorChar) || path.StartsWith("" + Path.AltDirectorySeparatorChar)))
                 path = path.Substring(1);
         }
 

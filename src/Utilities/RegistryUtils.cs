@@ -51,15 +51,19 @@ namespace TeldeVik.Utilities
                 RegistryKey isX64 = Registry.LocalMachine;
                 if (isX64 != null)
                 {
-                    RegistryKey rKey = isX64.OpenSubKey(key);
-                    if (rKey != null)
+                    // Each opened key is closed: Mono's registry keeps a key that is still open
+                    // as it was, even after another process removes it.
+                    using (RegistryKey rKey = isX64.OpenSubKey(key))
                     {
-                        object rValue = rKey.GetValue(valueName);
-                        if (rValue != null)
+                        if (rKey != null)
                         {
-                            // Non-string values come back through ToString, e.g. a DWORD of 1
-                            // becomes "1".
-                            return rValue.ToString();
+                            object rValue = rKey.GetValue(valueName);
+                            if (rValue != null)
+                            {
+                                // Non-string values come back through ToString, e.g. a DWORD of 1
+                                // becomes "1".
+                                return rValue.ToString();
+                            }
                         }
                     }
                 }
@@ -78,7 +82,10 @@ namespace TeldeVik.Utilities
                 RegistryKey isX64 = Registry.LocalMachine;
                 if (isX64 != null)
                 {
-                    return (isX64.OpenSubKey(key) != null);
+                    using (RegistryKey rKey = isX64.OpenSubKey(key))
+                    {
+                        return (rKey != null);
+                    }
                 }
             }
             else
@@ -95,13 +102,15 @@ namespace TeldeVik.Utilities
                 RegistryKey keyRoot = GetRootKey(root);
                 if (keyRoot != null)
                 {
-                    RegistryKey rKey = keyRoot.OpenSubKey(key);
-                    if (rKey != null)
+                    using (RegistryKey rKey = keyRoot.OpenSubKey(key))
                     {
-                        object rValue = rKey.GetValue(valueName);
-                        if (rValue != null)
+                        if (rKey != null)
                         {
-                            return rValue.ToString();
+                            object rValue = rKey.GetValue(valueName);
+                            if (rValue != null)
+                            {
+                                return rValue.ToString();
+                            }
                         }
                     }
                 }
@@ -121,7 +130,10 @@ namespace TeldeVik.Utilities
                 RegistryKey keyRoot = GetRootKey(root);
                 if (keyRoot != null)
                 {
-                    return (keyRoot.OpenSubKey(key) != null);
+                    using (RegistryKey rKey = keyRoot.OpenSubKey(key))
+                    {
+                        return (rKey != null);
+                    }
                 }
             }
             else
@@ -142,15 +154,17 @@ namespace TeldeVik.Utilities
                 RegistryKey keyRoot = GetRootKey(root);
                 if (keyRoot != null)
                 {
-                    RegistryKey rKey = keyRoot.OpenSubKey(key);
-                    if (rKey != null)
+                    using (RegistryKey rKey = keyRoot.OpenSubKey(key))
                     {
-                        string[] valueNames = rKey.GetValueNames();
-                        foreach (string name in valueNames)
+                        if (rKey != null)
                         {
-                            if (StringUtils.StringEqual(name, valueName))
+                            string[] valueNames = rKey.GetValueNames();
+                            foreach (string name in valueNames)
                             {
-                                return true;
+                                if (StringUtils.StringEqual(name, valueName))
+                                {
+                                    return true;
+                                }
                             }
                         }
                     }
