@@ -21,7 +21,8 @@ namespace TeldeVik.Objects
         public RegistryKeyType KeyType{get; set;}
 
         /// <summary>
-        /// True only for String, Number and Date. Version and None give false.
+        /// True only for Version, Number and Date, the types whose value is compared. String and
+        /// None give false: the value only has to exist.
         /// </summary>
         public bool CheckValue
         {
@@ -29,7 +30,7 @@ namespace TeldeVik.Objects
             {
                 switch(this.KeyType)
                 {
-                    case RegistryKeyType.String:
+                    case RegistryKeyType.Version:
                         return true;
                     case RegistryKeyType.Number:
                         return true;
