@@ -6,22 +6,22 @@
  * case; its values are in the folder's values.xml. The 32-bit and 64-bit views read the one store.
  * The build makes it libAdvapi32.so and libadvapi32.so beside TeldeVik.exe.
  */
+#include <ctype.h>
+#include <fcntl.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
-#include <ctype.h>
-#include <sys/stat.h>
+#include <unistd.h>
 
 #define ERROR_SUCCESS 0
 #define ERROR_FILE_NOT_FOUND 2
 #define HKEY_CURRENT_USER 0x80000001u
 #define HKEY_LOCAL_MACHINE 0x80000002u
-#define MAX_KEYS 256
 
-/* An open key's handle is its index here plus one; the slot holds the key's folder. */
-static char *g_keys[MAX_KEYS];
+/* An open key's handle is a descriptor of its folder. Being the process's, it holds in both
+   copies of this library that Mono loads, one for each spelling of the name. */
 
 static int root_folder(uintptr_t hive, char *out, size_t size)
 {
@@ -42,7 +42,6 @@ static int root_folder(uintptr_t hive, char *out, size_t size)
 unsigned int RegOpenKeyEx(uintptr_t hKey, const char *lpSubKey, unsigned int ulOptions, int samDesired, int *phkResult)
 {
     char path[4096];
-    struct stat st;
     size_t len;
     int i;
 
@@ -53,25 +52,17 @@ unsigned int RegOpenKeyEx(uintptr_t hKey, const char *lpSubKey, unsigned int ulO
     snprintf(path + len, sizeof(path) - len, "/%s", lpSubKey ? lpSubKey : "");
     for (i = (int)len; path[i]; i++)
         path[i] = path[i] == '\\' ? '/' : (char)tolower((unsigned char)path[i]);
-    if (stat(path, &st) != 0 || !S_ISDIR(st.st_mode))
+    *phkResult = open(path, O_RDONLY | O_DIRECTORY);
+    if (*phkResult < 0) {
+        *phkResult = 0;
         return ERROR_FILE_NOT_FOUND;
-    for (i = 0; i < MAX_KEYS; i++) {
-        if (g_keys[i] == NULL) {
-            g_keys[i] = strdup(path);
-            *phkResult = i + 1;
-            return ERROR_SUCCESS;
-        }
     }
-    return ERROR_FILE_NOT_FOUND;
+    return ERROR_SUCCESS;
 }
 
 unsigned int RegCloseKey(int hKey)
 {
-    if (hKey < 1 || hKey > MAX_KEYS || g_keys[hKey - 1] == NULL)
-        return ERROR_FILE_NOT_FOUND;
-    free(g_keys[hKey - 1]);
-    g_keys[hKey - 1] = NULL;
-    return ERROR_SUCCESS;
+    return close(hKey) == 0 ? ERROR_SUCCESS : ERROR_FILE_NOT_FOUND;
 }
 
 /* Copies XML text up to the terminator, turning the entities of values.xml back into characters. */
@@ -100,17 +91,15 @@ static const char *read_xml_text(const char *p, char terminator, char *out, size
 
 int RegQueryValueEx(int hKey, const char *lpValueName, int lpReserved, unsigned int *lpType, char *lpData, unsigned int *lpcbData)
 {
-    char path[4200], name[1024];
+    char name[1024];
     char *xml, *text;
     const char *p;
     FILE *file;
     long size;
-    int found = 0;
+    int fd, found = 0;
 
-    if (hKey < 1 || hKey > MAX_KEYS || g_keys[hKey - 1] == NULL)
-        return ERROR_FILE_NOT_FOUND;
-    snprintf(path, sizeof(path), "%s/values.xml", g_keys[hKey - 1]);
-    file = fopen(path, "rb");
+    fd = openat(hKey, "values.xml", O_RDONLY);
+    file = fd < 0 ? NULL : fdopen(fd, "rb");
     if (file == NULL)
         return ERROR_FILE_NOT_FOUND;
     fseek(file, 0, SEEK_END);
