@@ -239,8 +239,8 @@ namespace TeldeVik
             float cost = 0;
             foreach (ProductControl row in flpProducts.Controls)
             {
-                // A parent's total already holds its children, so child rows add nothing again.
-                if (row.GetData() && row.ParentProduct == null)
+                // A chosen parent's total already holds its children.
+                if (row.GetData() && (row.ParentProduct == null || !row.ParentProduct.GetData()))
                 {
                     cost += row.Product.GetTotalCost();
                 }
