@@ -126,16 +126,24 @@ namespace TeldeVik.Tests
             + "<Option name=\"FEATURES\" displayName=\"Features\" uiType=\"CheckBox\">"
             + "<Item name=\"SAMPLES\" displayName=\"Samples\" selected=\"true\" /><Item name=\"TEMPLATES\" displayName=\"Templates\" /></Option></Options>";
 
+        /// <summary>
+        /// The wizard on the presets page of a product with presets and options.
+        /// </summary>
+        static SetupForm OpenAtPresets()
+        {
+            string products = Product("Main", "<Source>" + NewMsi() + "</Source>" + OptionProduct);
+            SetupForm form = new SetupForm(Create(products, "skipLicense=\"true\""));
+            form.Show();
+            Next(form);
+            Assert.Equal("tpPreOptions", Page(form));
+            return form;
+        }
+
         [Fact]
         public void Presets_APresetIsAppliedAndTheOptionsPageIsPassedOver()
         {
-            string products = Product("Main", "<Source>" + NewMsi() + "</Source>" + OptionProduct);
-            using (SetupForm form = new SetupForm(Create(products, "skipLicense=\"true\"")))
+            using (SetupForm form = OpenAtPresets())
             {
-                form.Show();
-                Next(form);
-                Assert.Equal("tpPreOptions", Page(form));
-
                 Choice<RadioButton>(form, "flpPreOptions", "ANSI").Checked = true;
                 Next(form);
 
@@ -147,11 +155,8 @@ namespace TeldeVik.Tests
         [Fact]
         public void Options_CustomLeadsToOptionsAndTheChoicesReachTheCommandLine()
         {
-            string products = Product("Main", "<Source>" + NewMsi() + "</Source>" + OptionProduct);
-            using (SetupForm form = new SetupForm(Create(products, "skipLicense=\"true\"")))
+            using (SetupForm form = OpenAtPresets())
             {
-                form.Show();
-                Next(form);
                 Choice<RadioButton>(form, "flpPreOptions", "Custom").Checked = true;
                 Next(form);
                 Assert.Equal("tpOptions", Page(form));
