@@ -79,7 +79,8 @@ namespace TeldeVik.Tests
             string condition = "<NecessaryInstall><Key root=\"HKEY_LOCAL_MACHINE\" path=\"{0}\" bit=\"x86\" /></NecessaryInstall>";
             string products = Product("Kept", "<ProductCode>" + code + "</ProductCode><ProductVersion>2.0</ProductVersion>"
                     + string.Format(condition, conditionKey), "bit=\"x86\"")
-                + Product("Dropped", string.Format(condition, conditionKey + "\\missing"), "bit=\"x86\"");
+                + Product("Dropped", string.Format(condition, conditionKey + "\\missing"), "bit=\"x86\"")
+                + Product("NoValue", string.Format(condition, conditionKey + "\" keyName=\"Missing"), "bit=\"x86\"");
 
             InstallPackage package = Load(products);
 

@@ -58,7 +58,8 @@ namespace TeldeVik.Utilities
         }
 
         /// <summary>
-        /// Returns null only when the key cannot be opened; the handle is closed on every path.
+        /// Returns null when the key cannot be opened or the value cannot be read; the handle is
+        /// closed on every path.
         /// </summary>
         static string GetRegKeyEx(UIntPtr inHive, string inKeyName, RegSAM in32or64key, string inPropertyName)
         {
@@ -76,7 +77,10 @@ namespace TeldeVik.Utilities
                 // lpcbData is a size in bytes while the StringBuilder capacity is in characters.
                 uint lpcbData = 1024;
                 StringBuilder AgeBuffer = new StringBuilder(1024);
-                RegQueryValueEx(hkResult, inPropertyName, 0, ref lpType, AgeBuffer, ref lpcbData);
+                if (RegQueryValueEx(hkResult, inPropertyName, 0, ref lpType, AgeBuffer, ref lpcbData) != 0)
+                {
+                    return null;
+                }
 
                 return AgeBuffer.ToString();
             }
@@ -128,7 +132,8 @@ namespace TeldeVik.Utilities
         #region Hive Abstractions
 
         /// <summary>
-        /// Returns string.Empty for an unrecognised root and null when the key cannot be opened.
+        /// Returns string.Empty for an unrecognised root and null when the key or the value cannot
+        /// be read.
         /// </summary>
         public static string GetRegistryValue(string root, string keyPath, string valueName, bool bit64)
         {
