@@ -87,6 +87,7 @@ namespace TeldeVik
             if (m_package.LoadUIImages)
             {
                 pnlHeader.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_HEADER);
+                pnlHeader.Transparent = (pnlHeader.BackgroundImage != null);
                 pnlFooter.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_FOOTER);
                 BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_BACKGROUND);
                 tpOptions.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_OPTION_BKG);

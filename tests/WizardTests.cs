@@ -223,6 +223,10 @@ namespace TeldeVik.Tests
             Directory.CreateDirectory(Path.Combine(folder, "Support", "UI"));
             using (Bitmap image = new Bitmap(4, 4))
             {
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    g.Clear(Color.Red);
+                }
                 image.Save(Path.Combine(folder, "Support", "UI", "Header.png"), System.Drawing.Imaging.ImageFormat.Png);
             }
 
@@ -231,7 +235,15 @@ namespace TeldeVik.Tests
                 form.Show();
 
                 Assert.Equal("Release 7", Find<Label>(form, "lblHeaderVersion").Text);
-                Assert.NotNull(Find<GradientPanel>(form, "pnlHeader").BackgroundImage);
+                GradientPanel header = Find<GradientPanel>(form, "pnlHeader");
+                Assert.NotNull(header.BackgroundImage);
+                using (Bitmap drawn = new Bitmap(header.Width, header.Height))
+                {
+                    header.DrawToBitmap(drawn, new Rectangle(Point.Empty, drawn.Size));
+                    // The gradient turns transparent towards its end, where the picture shows.
+                    Color end = drawn.GetPixel(drawn.Width - 1, drawn.Height - 1);
+                    Assert.True(end.R > 200 && end.G < 60, end.ToString());
+                }
                 Button help = Find<Button>(form, "btnHelp");
                 Assert.True(help.Visible);
                 Assert.Equal("Get help", help.Text);
