@@ -89,8 +89,14 @@ namespace TeldeVik
                 pnlHeader.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_HEADER);
                 pnlHeader.Transparent = (pnlHeader.BackgroundImage != null);
                 pnlFooter.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_FOOTER);
-                BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_BACKGROUND);
-                tpOptions.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_OPTION_BKG);
+                // The pages cover the form, so its background goes behind each of them.
+                Image background = LoadUIImage(Globals.APP_FILE_IMAGE_BACKGROUND);
+                foreach (TabPage page in tabWizard.TabPages)
+                {
+                    page.BackgroundImage = background;
+                    page.BackgroundImageLayout = ImageLayout.Stretch;
+                }
+                tpOptions.BackgroundImage = LoadUIImage(Globals.APP_FILE_IMAGE_OPTION_BKG) ?? background;
             }
 
             SetupLinkButton(btnHelp, Globals.BUTTON_NAME_HELP);

@@ -221,14 +221,27 @@ namespace TeldeVik.Tests
                 "<UI><Button name=\"Help\" displayName=\"Get help\" url=\"https://example.com/help\" coordinates=\"10,5,90,30\" />"
                 + "<Button name=\"Info\" displayName=\"Info\" /></UI>");
             Directory.CreateDirectory(Path.Combine(folder, "Support", "UI"));
-            using (Bitmap image = new Bitmap(4, 4))
+            void SaveImage(string name, Color color)
             {
-                using (Graphics g = Graphics.FromImage(image))
+                using (Bitmap image = new Bitmap(256, 256))
                 {
-                    g.Clear(Color.Red);
+                    using (Graphics g = Graphics.FromImage(image))
+                    {
+                        g.Clear(color);
+                    }
+                    image.Save(Path.Combine(folder, "Support", "UI", name), System.Drawing.Imaging.ImageFormat.Png);
                 }
-                image.Save(Path.Combine(folder, "Support", "UI", "Header.png"), System.Drawing.Imaging.ImageFormat.Png);
             }
+            Color DrawnAt(Control control, int x, int y)
+            {
+                using (Bitmap drawn = new Bitmap(control.Width, control.Height))
+                {
+                    control.DrawToBitmap(drawn, new Rectangle(Point.Empty, drawn.Size));
+                    return drawn.GetPixel(x, y);
+                }
+            }
+            SaveImage("Header.png", Color.Red);
+            SaveImage("Background.png", Color.Blue);
 
             using (SetupForm form = new SetupForm(folder))
             {
@@ -237,13 +250,12 @@ namespace TeldeVik.Tests
                 Assert.Equal("Release 7", Find<Label>(form, "lblHeaderVersion").Text);
                 GradientPanel header = Find<GradientPanel>(form, "pnlHeader");
                 Assert.NotNull(header.BackgroundImage);
-                using (Bitmap drawn = new Bitmap(header.Width, header.Height))
-                {
-                    header.DrawToBitmap(drawn, new Rectangle(Point.Empty, drawn.Size));
-                    // The gradient turns transparent towards its end, where the picture shows.
-                    Color end = drawn.GetPixel(drawn.Width - 1, drawn.Height - 1);
-                    Assert.True(end.R > 200 && end.G < 60, end.ToString());
-                }
+                // The gradient turns transparent towards its end, where the picture shows.
+                Color end = DrawnAt(header, header.Width - 1, header.Height - 1);
+                Assert.True(end.R > 200 && end.G < 60, end.ToString());
+                // The page's margin, beside the product rows, shows the background.
+                Color margin = DrawnAt(Find<TabControl>(form, "tabWizard").SelectedTab, 4, 4);
+                Assert.True(margin.B > 200 && margin.R < 60, margin.ToString());
                 Button help = Find<Button>(form, "btnHelp");
                 Assert.True(help.Visible);
                 Assert.Equal("Get help", help.Text);
