@@ -329,6 +329,7 @@ namespace TeldeVik
         {
             btnCancel.Enabled = false;
             ShowPage(tpProgress);
+            Application.DoEvents();
             RunInstall();
             ShowResults();
         }
@@ -364,7 +365,7 @@ namespace TeldeVik
             foreach (Product item in m_installed)
             {
                 lblInstalling.Text = string.Format(Resources.IDS_LBL_INSTALLING, item.GetInstallDisplay());
-                lblInstalling.Refresh();
+                Application.DoEvents();
                 if (item.DelayInstall > 0)
                 {
                     Thread.Sleep(item.DelayInstall * 1000);
@@ -372,6 +373,7 @@ namespace TeldeVik
                 item.Success = InstallUtils.InstallProduct(item);
                 result.AddResult(item.Success, item.GetInstallDisplay(), Environment.NewLine);
                 PackageUtils.UpdateProgressBar();
+                Application.DoEvents();
             }
 
             Globals.g_exitCode = (int)result.Result;
