@@ -376,6 +376,7 @@ namespace TeldeVik
             this.Name = "SetupForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.SetupForm_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SetupForm_FormClosing);
             this.pnlHeader.ResumeLayout(false);
             this.pnlFooter.ResumeLayout(false);
             this.tabWizard.ResumeLayout(false);

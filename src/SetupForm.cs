@@ -416,6 +416,12 @@ namespace TeldeVik
             }
         }
 
+        private void SetupForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The installers run on this thread; the window stays until they have ended.
+            e.Cancel = (m_page == tpProgress);
+        }
+
         private void tabWizard_Selecting(object sender, TabControlCancelEventArgs e)
         {
             // Where the tab headers show (off Windows), a click on one does not change the page.

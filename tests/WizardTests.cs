@@ -178,10 +178,17 @@ namespace TeldeVik.Tests
                 + Product("Bad", "<Source>" + Path.Combine(NewFolder(), "missing.msi") + "</Source><PreRequisites><PreRequisite name=\"Runtime\" /></PreRequisites>");
 
             using (SetupForm form = new SetupForm(Create(products, "skipLicense=\"true\"")))
+            using (Timer closer = new Timer { Interval = 1 })
             {
                 form.Show();
+                string closedOn = null;
+                // The Installing page lets pending events run, a close request among them.
+                closer.Tick += (sender, e) => { closer.Stop(); closedOn = Page(form); form.Close(); };
+                closer.Start();
                 Next(form);
 
+                Assert.Equal("tpProgress", closedOn);
+                Assert.False(form.IsDisposed);
                 Assert.Equal("tpResults", Page(form));
                 Assert.Equal(100, Find<ProgressBar>(form, "pbProgress").Value);
                 ResultControl[] results = Find<FlowLayoutPanel>(form, "flpResults").Controls.Cast<ResultControl>().ToArray();
