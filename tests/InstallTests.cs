@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TeldeVik.Objects;
 using TeldeVik.Utilities;
@@ -45,6 +46,28 @@ namespace TeldeVik.Tests
 
             Assert.False(InstallUtils.InstallProduct(product));
             Assert.False(File.Exists(Path.Combine(folder, "custom.done")));
+        }
+
+        [Fact]
+        public void InstallProduct_DelayCheckedHotfix_CopiesToTheLocationRegisteredSinceLoading()
+        {
+            string code = NewCode();
+            Register(code, "1.0");
+            string fix = NewFolder();
+            File.WriteAllText(Path.Combine(fix, "fix.txt"), "fixed");
+            Product product = Load(Product("Fix", "<Source>" + fix + "</Source><ProductCode>" + code + "</ProductCode><ProductVersion>1.0</ProductVersion>",
+                "isHotfix=\"true\" delayCheck=\"true\" exePath=\"app.exe\"")).Products.List[0];
+            string location = NewFolder();
+            SetValue(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + code, "InstallLocation", location);
+
+            using (Timer closer = new Timer { Interval = 1000 })
+            {
+                // A failed install shows its error in a message box; closing it lets the test end.
+                closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
+                closer.Start();
+                Assert.True(InstallUtils.InstallProduct(product));
+            }
+            Assert.Equal("fixed", File.ReadAllText(Path.Combine(location, "fix.txt")));
         }
 
         [Fact]

@@ -357,8 +357,8 @@ namespace TeldeVik.Utilities
             Version ver = GetInstalledVersion(prod.ProductCode, prod.Is64Bit);
 
             // For hotfixes, the executable's file version can raise the version read from the
-            // registry. InstallLocation must be set here, because Path.Combine rejects null.
-            if (prod.IsHotfix && StringUtils.StringValid(prod.ExecutablePath))
+            // registry. The executable is looked for only where InstallLocation is set.
+            if (prod.IsHotfix && StringUtils.StringValid(prod.ExecutablePath) && StringUtils.StringValid(prod.InstallLocation))
             {
                 string path = Path.Combine(prod.InstallLocation, prod.ExecutablePath);
                 if (FileUtils.FileExists(path))
