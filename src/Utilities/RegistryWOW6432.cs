@@ -132,12 +132,11 @@ namespace TeldeVik.Utilities
         #region Hive Abstractions
 
         /// <summary>
-        /// Returns string.Empty for an unrecognised root and null when the key or the value cannot
-        /// be read.
+        /// Returns null for an unrecognised root and when the key or the value cannot be read.
         /// </summary>
         public static string GetRegistryValue(string root, string keyPath, string valueName, bool bit64)
         {
-            string outValue = string.Empty;
+            string outValue = null;
 
             UIntPtr hive = RegHive.GetRegHiveFromString(root);
             if (hive != UIntPtr.Zero)
