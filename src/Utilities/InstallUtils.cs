@@ -48,17 +48,21 @@ namespace TeldeVik.Utilities
                     // arguments gives: /i "C:\Setup\Prod.msi" /qn
                     string cargs = string.Format("/i \"{0}\" /qn {1}", szExe, szArgs);
 
-                    Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cargs));
-                    // This blocks the calling thread until the installer ends. ExitCode can only
-                    // be read after the process has exited.
-                    process.WaitForExit(); //wait for exit
-                    result = process.ExitCode == 0;
+                    using (Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cargs)))
+                    {
+                        // This blocks the calling thread until the installer ends. ExitCode can only
+                        // be read after the process has exited.
+                        process.WaitForExit(); //wait for exit
+                        result = process.ExitCode == 0;
+                    }
                 }
                 else if (prod.SupportExe)
                 {
-                    Process process = Process.Start(new ProcessStartInfo(szExe, szArgs));
-                    process.WaitForExit(); //wait for exit
-                    result = process.ExitCode == 0;
+                    using (Process process = Process.Start(new ProcessStartInfo(szExe, szArgs)))
+                    {
+                        process.WaitForExit(); //wait for exit
+                        result = process.ExitCode == 0;
+                    }
                 }
                 else if (prod.IsHotfix && FileUtils.FolderExists(szExe))
                 {
@@ -135,8 +139,10 @@ namespace TeldeVik.Utilities
                 // returns true once msiexec has exited, whatever its exit code.
                 string cmd = string.Format("/x \"{0}\" /qn", prodCode);
 
-                Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cmd));
-                process.WaitForExit(); //wait for exit
+                using (Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cmd)))
+                {
+                    process.WaitForExit(); //wait for exit
+                }
                 return true;
             }
             catch (Exception ex)
@@ -161,9 +167,11 @@ namespace TeldeVik.Utilities
                     args += FileUtils.ReplaceFolderSymbol2(action.Arguments, is64Bit);
                 }
 
-                Process process = Process.Start(new ProcessStartInfo(cmd, args));
-                process.WaitForExit(); //wait for exit
-                return process.ExitCode == 0;
+                using (Process process = Process.Start(new ProcessStartInfo(cmd, args)))
+                {
+                    process.WaitForExit(); //wait for exit
+                    return process.ExitCode == 0;
+                }
             }
 
             // A null action or an empty command counts as a failure, so the caller stops that
