@@ -366,7 +366,7 @@ namespace TeldeVik.Utilities
 
             // For hotfixes, the executable's file version can raise the version read from the
             // registry. The executable is looked for only where InstallLocation is set.
-            if (prod.IsHotfix && StringUtils.StringValid(prod.ExecutablePath) && StringUtils.StringValid(prod.InstallLocation))
+            if (prod.IsHotfix && StringUtils.StringValid(prod.ExecutablePath) && prod.InstallLocation != null)
             {
                 string path = Path.Combine(prod.InstallLocation, prod.ExecutablePath);
                 if (FileUtils.FileExists(path))
