@@ -222,6 +222,28 @@ namespace TeldeVik.Tests
         }
 
         [Fact]
+        public void Results_MainProductInstalledWithoutALocation_FinishEnds()
+        {
+            string code = NewCode();
+            Register(code, "1.0");
+            string products = Product("Main", "<ProductCode>" + code + "</ProductCode><ProductVersion>1.0</ProductVersion>",
+                    "mainProd=\"true\" exePath=\"main.sh\" migrationPath=\"migrate.sh\"")
+                + Product("Other", "<Source>" + NewMsi() + "</Source>");
+
+            using (SetupForm form = new SetupForm(Create(products, "skipLicense=\"true\"")))
+            {
+                form.Show();
+                Next(form);
+                Find<CheckBox>(form, "chkRunMigration").Checked = true;
+                Find<CheckBox>(form, "chkRunProduct").Checked = true;
+                Next(form);
+
+                Assert.True(form.IsDisposed);
+                Assert.Equal(0, Globals.g_exitCode);
+            }
+        }
+
+        [Fact]
         public void HeaderAndLinks_ButtonsWithUrlsShowAtTheirCoordinates_ImagesLoad()
         {
             string folder = Create(Product("A", ""), "skipLicense=\"true\" headerVersion=\"Release 7\" loadUIImages=\"true\"",

@@ -445,7 +445,7 @@ namespace TeldeVik.Utilities
         /// <returns></returns>
         public static bool RunProduct(Product prod)
         {
-            if (prod != null && StringUtils.StringValid(prod.ExecutablePath))
+            if (prod != null && StringUtils.StringValid(prod.ExecutablePath) && prod.InstallLocation != null)
             {
                 return SystemUtils.RunApplication(Path.Combine(prod.InstallLocation, prod.ExecutablePath), false);
             }
@@ -460,7 +460,7 @@ namespace TeldeVik.Utilities
         /// <returns></returns>
         public static bool RunMigration(Product prod)
         {
-            if (prod != null && StringUtils.StringValid(prod.MigratablePath))
+            if (prod != null && StringUtils.StringValid(prod.MigratablePath) && prod.InstallLocation != null)
             {
                 return SystemUtils.RunApplication(Path.Combine(prod.InstallLocation, prod.MigratablePath), true);
             }
