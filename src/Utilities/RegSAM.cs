@@ -3,9 +3,9 @@ namespace TeldeVik.Utilities
     /// <summary>
     /// Windows registry access-mask values. OR a WOW64 flag with Read or Write to choose the 32-bit
     /// or 64-bit registry view.
-    /// /// SAM flags for quering and accessing registery keys related to WOW6432Node 
-    /// /// please refer to http://msdn2.microsoft.com/en-us/library/ms724878.aspx#64_and_32_bit_Applications
-    ///  on MSDN for more info
+    /// SAM flags for quering and accessing registery keys related to WOW6432Node
+    /// please refer to http://msdn2.microsoft.com/en-us/library/ms724878.aspx#64_and_32_bit_Applications
+    /// on MSDN for more info
     /// </summary>
     public enum RegSAM
     {
