@@ -48,12 +48,12 @@ namespace TeldeVik.Utilities
         {
             if (UseThisModule(bit64))
             {
-                RegistryKey isX64 = Registry.LocalMachine;
-                if (isX64 != null)
+                RegistryKey keyRoot = Registry.LocalMachine;
+                if (keyRoot != null)
                 {
                     // Each opened key is closed: Mono's registry keeps a key that is still open
                     // as it was, even after another process removes it.
-                    using (RegistryKey rKey = isX64.OpenSubKey(key))
+                    using (RegistryKey rKey = keyRoot.OpenSubKey(key))
                     {
                         if (rKey != null)
                         {
@@ -79,10 +79,10 @@ namespace TeldeVik.Utilities
         {
             if (UseThisModule(bit64))
             {
-                RegistryKey isX64 = Registry.LocalMachine;
-                if (isX64 != null)
+                RegistryKey keyRoot = Registry.LocalMachine;
+                if (keyRoot != null)
                 {
-                    using (RegistryKey rKey = isX64.OpenSubKey(key))
+                    using (RegistryKey rKey = keyRoot.OpenSubKey(key))
                     {
                         return (rKey != null);
                     }

@@ -76,13 +76,13 @@ namespace TeldeVik.Utilities
                 uint lpType = 0;
                 // lpcbData is a size in bytes while the StringBuilder capacity is in characters.
                 uint lpcbData = 1024;
-                StringBuilder AgeBuffer = new StringBuilder(1024);
-                if (RegQueryValueEx(hkResult, inPropertyName, 0, ref lpType, AgeBuffer, ref lpcbData) != 0)
+                StringBuilder dataBuffer = new StringBuilder(1024);
+                if (RegQueryValueEx(hkResult, inPropertyName, 0, ref lpType, dataBuffer, ref lpcbData) != 0)
                 {
                     return null;
                 }
 
-                return AgeBuffer.ToString();
+                return dataBuffer.ToString();
             }
             finally
             {
