@@ -55,7 +55,7 @@ namespace TeldeVik.Objects
         {
             get
             {
-                if ((g_64Bit))
+                if (g_64Bit)
                 {
                     return APP_FOLDER_X64;
                 }

@@ -102,8 +102,7 @@ namespace TeldeVik.Objects
         }
         private static ProcessResult CreateInstance(ResultStatus sucess, string msg)
         {
-            ProcessResult pr = new ProcessResult(sucess, msg);
-            return pr;
+            return new ProcessResult(sucess, msg);
         }
         #endregion
     }

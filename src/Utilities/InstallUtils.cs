@@ -433,9 +433,7 @@ namespace TeldeVik.Utilities
         public static string GetInstallLocationFromICSetting(string prodCode, bool bit64)
         {
             string keyPath = RegistryUtils.CombineRegistryKey(C_REG_KEY_IC_INSTALL_PRODUCT, prodCode);
-            string path = RegistryUtils.GetLMRegistryValue(keyPath, C_REG_VALUE_INSTALL_DIR, bit64);
-
-            return path;
+            return RegistryUtils.GetLMRegistryValue(keyPath, C_REG_VALUE_INSTALL_DIR, bit64);
         }
 
         /// <summary>

@@ -113,8 +113,7 @@ namespace TeldeVik.Utilities
         /// <returns></returns>
         public static bool OpenRegKey64(UIntPtr inHive, string inKeyName)
         {
-            bool retVal = OpenRegKeyEx(inHive, inKeyName, RegSAM.WOW64_64Key);
-            return retVal;
+            return OpenRegKeyEx(inHive, inKeyName, RegSAM.WOW64_64Key);
         }
 
         /// <summary>
@@ -125,8 +124,7 @@ namespace TeldeVik.Utilities
         /// <returns></returns>
         public static bool OpenRegKey32(UIntPtr inHive, string inKeyName)
         {
-            bool retVal = OpenRegKeyEx(inHive, inKeyName, RegSAM.WOW64_32Key);
-            return retVal;
+            return OpenRegKeyEx(inHive, inKeyName, RegSAM.WOW64_32Key);
         }
 
         #region Hive Abstractions

@@ -20,13 +20,13 @@ namespace TeldeVik.Utilities
         }
         public static XmlNodeList GetXmlNodeList (XmlElement pParent, string xPath)
         {
-            return (XmlNodeList)pParent.SelectNodes(xPath);
+            return pParent.SelectNodes(xPath);
         }
         public static int GetTotalNodeCount(XmlElement pParent, string xPath)
         {
             // An absolute "//" path searches the whole document, not only beneath pParent.
             string path = GetAbsoultePath(xPath);
-            return (int)GetXmlNodeList(pParent, path).Count;
+            return GetXmlNodeList(pParent, path).Count;
         }
         public static XmlElement GetXmlElemet(XmlElement pParent, string xPath)
         {
