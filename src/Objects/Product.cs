@@ -402,7 +402,7 @@ namespace TeldeVik.Objects
                 string loc = FileUtils.ReplaceFolderSymbol(InstallLocation, Is64Bit);
                 loc = StringUtils.EscapeSpace(loc);
                 argStr += String.Format(" {0}={1}",
-                    "INSTALLDIR",
+                    Globals.INSTALL_OPTION_INSTALL_DIR,
                     loc
                     );
             }

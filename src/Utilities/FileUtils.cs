@@ -201,21 +201,21 @@ namespace TeldeVik.Utilities
         /// </summary>
         public static string GetPathBySymbol(string symbol, bool b64Bit)
         {
-            if (StringUtils.StringEqual(symbol, "SourceFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_SOURCE_FOLDER))
                 return GetAppPath();
-            if (StringUtils.StringEqual(symbol, "ProgramFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_PROGRAM_FOLDER))
                 return SystemUtils.GetProgramFileFolder(b64Bit);
-            if (StringUtils.StringEqual(symbol, "CommonProgramFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_COMMON_PROGRAM_FOLDER))
                 return SystemUtils.GetCommonProgramFileFolder(b64Bit);
-            if (StringUtils.StringEqual(symbol, "OSDrive"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_OS_DRIVE))
                 return SystemUtils.GetOSRootFolder();
-            if (StringUtils.StringEqual(symbol, "WindowsFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_WINDOWS_FOLDER))
                 return SystemUtils.GetWindowsFolder();
-            if (StringUtils.StringEqual(symbol, "SystemFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_SYSTEM_FOLDER))
                 return SystemUtils.GetWindowsSystemFolder();
-            if (StringUtils.StringEqual(symbol, "PackageFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_PACKAGE_FOLDER))
                 return Objects.Globals.g_packagePath;
-            if (StringUtils.StringEqual(symbol, "TempFolder"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_PATH_TEMP_FOLDER))
                 return SystemUtils.GetUserTempFolder();
 
             return String.Empty;
@@ -227,11 +227,11 @@ namespace TeldeVik.Utilities
         /// </summary>
         public static string GetOptionBySymbol(string symbol, bool b64Bit)
         {
-            if (StringUtils.StringEqual(symbol, "[ProductLang]"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_OPTION_LANGUAGE))
                 return Objects.Globals.g_language.Name;
-            if (StringUtils.StringEqual(symbol, "[ProductLangID]"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_OPTION_LANGUAGE_ID))
                 return Objects.Globals.g_language.ID;
-            if (StringUtils.StringEqual(symbol, "[TempFolder]"))
+            if (StringUtils.StringEqual(symbol, Objects.Globals.SYMBOL_OPTION_TEMP_FOLDER))
                 return SystemUtils.GetUserTempFolder();
 
             return String.Empty;

@@ -48,7 +48,7 @@ namespace TeldeVik.Utilities
                     // arguments gives: /i "C:\Setup\Prod.msi" /qn
                     string cargs = string.Format("/i \"{0}\" /qn {1}", szExe, szArgs);
 
-                    using (Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cargs)))
+                    using (Process process = Process.Start(new ProcessStartInfo(Globals.APP_NAME_MSI, cargs)))
                     {
                         // This blocks the calling thread until the installer ends. ExitCode can only
                         // be read after the process has exited.
@@ -139,7 +139,7 @@ namespace TeldeVik.Utilities
                 // returns true once msiexec has exited, whatever its exit code.
                 string cmd = string.Format("/x \"{0}\" /qn", prodCode);
 
-                using (Process process = Process.Start(new ProcessStartInfo("msiexec.exe", cmd)))
+                using (Process process = Process.Start(new ProcessStartInfo(Globals.APP_NAME_MSI, cmd)))
                 {
                     process.WaitForExit(); //wait for exit
                 }

@@ -23,11 +23,11 @@ namespace TeldeVik.Utilities
         /// </summary>
         private static RegistryKey GetRootKey(string rootName)
         {
-            if (StringUtils.StringEqual(rootName, "HKEY_LOCAL_MACHINE") || StringUtils.StringEqual(rootName, "HKLM"))
+            if (StringUtils.StringEqual(rootName, RegHive.C_HKEY_LOCAL_MACHINE) || StringUtils.StringEqual(rootName, RegHive.C_HKLM))
             {
                 return Registry.LocalMachine;
             }
-            else if (StringUtils.StringEqual(rootName, "HKEY_CURRENT_USER") || StringUtils.StringEqual(rootName, "HKCU"))
+            else if (StringUtils.StringEqual(rootName, RegHive.C_HKEY_CURRENT_USER) || StringUtils.StringEqual(rootName, RegHive.C_HKCU))
             {
                 return Registry.CurrentUser;
             }
