@@ -91,9 +91,9 @@ namespace TeldeVik.Utilities
         /// </summary>
         public static bool IsApplicationRunning(string name)
         {
-            if (name.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            if (FileUtils.IsExeFile(name))
             {
-                name = name.Substring(0, name.Length - ".exe".Length);
+                name = Path.ChangeExtension(name, null);
             }
             return Process.GetProcessesByName(name).Length > 0;
         }
