@@ -71,11 +71,13 @@ namespace TeldeVik.Utilities
         {
             try
             {
-                Process process = Process.Start(path);
-                // Start gives null when the shell handed the path to a process already running.
-                if (wait && process != null)
+                using (Process process = Process.Start(path))
                 {
-                    process.WaitForExit();
+                    // Start gives null when the shell handed the path to a process already running.
+                    if (wait && process != null)
+                    {
+                        process.WaitForExit();
+                    }
                 }
                 return true;
             }
